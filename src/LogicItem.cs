@@ -5,7 +5,7 @@ using UnityEngine;
 /// right 3, S-left 4 and S-right 5.
 /// </summary>
 public class LogicItem {
-    private static int CRUSH_COLOR = -2;
+    public static int CRUSH_COLOR = -2;
 
     private static int COLORSET_SIZE = 20;
 
