@@ -8,6 +8,8 @@ using System.Collections.Generic;
 /// </summary>
 public class BoardLogic : MonoBehaviour {
     private static int S_TYPE = 8;
+    private static int[] COL_STEP = { 0, 0, -1, 1 };    // down, up, left, right
+    private static int[] ROW_STEP = { 1, -1, 0, 0 };
 
     public GameObject pValvePrefab;
     public Sprite[] pValveSprites;      // colour * 4 + opening (down, up, left, right)
@@ -154,16 +156,14 @@ public class BoardLogic : MonoBehaviour {
         int direct = opening >= 4 ? opening - 2 : opening;
         int col = slot % this.iSide;
         int row = slot / this.iSide;
-        int[] colStep = { 0, 0, -1, 1 };
-        int[] rowStep = { 1, -1, 0, 0 };
-        col += colStep[direct];
-        row += rowStep[direct];
+        col += COL_STEP[direct];
+        row += ROW_STEP[direct];
         if (col < 0 || col >= this.iSide || row < 0 || row >= this.iSide) {
             return;
         }
         int nextSlot = col + row * this.iSide;
         LogicItem next = this.pItems[nextSlot];
-        int facing = direct ^ 1;
+        int facing = direct ^ 1;    // the opposite opening: down and up, left and right
         int entry = next.CheckDirect(facing) ? facing : -1;
         if (entry < 0 && facing >= 2 && next.CheckDirect(facing + 2)) {
             entry = facing + 2;

@@ -7,12 +7,15 @@ namespace Billing {
         public static bool answersPaid;
 
         public static void Buy(string productId, Action<bool> answer) {
-            Console.WriteLine("Store: buy " + productId + (Store.answersPaid ? ": paid" : ": unpaid"));
-            answer(Store.answersPaid);
+            Store.Answer("buy " + productId, answer);
         }
 
         public static void Restore(string productId, Action<bool> answer) {
-            Console.WriteLine("Store: restore " + productId + (Store.answersPaid ? ": paid" : ": unpaid"));
+            Store.Answer("restore " + productId, answer);
+        }
+
+        private static void Answer(string request, Action<bool> answer) {
+            Console.WriteLine("Store: " + request + (Store.answersPaid ? ": paid" : ": unpaid"));
             answer(Store.answersPaid);
         }
     }
