@@ -13,13 +13,8 @@ public class CRate : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Only releases are handled, and nothing is handled after a choice until Show is called.
-		if (isActive && Input.GetMouseButtonUp(0)) {
-			check(Input.mousePosition);
-		}
-	}
-
-	void check(Vector3 touchPosition){
+		// The back key quits at once. Of the pointer, only releases are handled, and nothing is
+		// handled after a choice until Show is called.
 		if (Application.platform == RuntimePlatform.Android)
 		{
 			if (Input.GetKey(KeyCode.Escape))
@@ -27,6 +22,12 @@ public class CRate : MonoBehaviour {
 				Application.Quit();
 			}
 		}
+		if (isActive && Input.GetMouseButtonUp(0)) {
+			check(Input.mousePosition);
+		}
+	}
+
+	void check(Vector3 touchPosition){
 		// The scene needs an object tagged "Game" carrying a Game component.
 		GameObject tGameObject = GameObject.FindGameObjectWithTag("Game");
 		

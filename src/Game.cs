@@ -363,10 +363,11 @@ public class Game : MonoBehaviour {
   }
 
   /// <summary>
-  /// A missing file is created and filled with defaults: stars -1 and score 0 for every level.
+  /// A missing or too short file is created and filled with defaults: stars -1 and score 0 for
+  /// every level.
   /// </summary>
   public void LoadLevelData(){
-    if (!File.Exists(this.GetLevelPath())){
+    if (!File.Exists(this.GetLevelPath()) || new FileInfo(this.GetLevelPath()).Length < LEVEL_DATA_START){
       using(var f = File.Create(this.GetLevelPath())){
         f.Close();
       }
@@ -380,9 +381,10 @@ public class Game : MonoBehaviour {
       int byte4=0;
       byte1 = this.levelDataTMP[position++];
       byte2 = this.levelDataTMP[position++];
-      int maxLevels = byte1*100+byte2;
+      int maxLevels = System.Math.Min(byte1*100+byte2, System.Math.Min(this.MAX_LEVELS, (this.levelDataTMP.Length-LEVEL_DATA_START)/LEVEL_DATA_SIZE));
       Debug.Log("levels  = "+maxLevels);
-      // Entries are read for the level count stored in the file header, not for MAX_LEVELS.
+      // Entries are read for the level count stored in the file header, but no more than
+      // MAX_LEVELS and the entries the file holds.
       for( int i = 0; i < maxLevels; i++ ){
         this.pLevelStars[i] = this.levelDataTMP[i*LEVEL_DATA_SIZE+LEVEL_DATA_START];
         if( this.pLevelStars[i] == 255 ){

@@ -119,8 +119,8 @@ public class Tile : MonoBehaviour {
 		// 2.7 becomes 3 and 2.4 becomes 2.
 		float fX = vector.x / fTileSize - fBoardX;
 		float fY = -vector.y / fTileSize - fBoardY;
-		int iX = (int)fX;
-		int iY = (int)fY;
+		int iX = (int)System.Math.Floor (fX);
+		int iY = (int)System.Math.Floor (fY);
 		float fX_2 = fX - iX;
 		float fY_2 = fY - iY;
 
@@ -132,6 +132,8 @@ public class Tile : MonoBehaviour {
 
 		// Slot ids are row-major. With width 5, iX 2 and iY 3 give slot 17.
 		iSlotID = iX + iY * bl.GetBoardWidth ();
+		if (iX < 0 || iX >= bl.GetBoardWidth ())
+			iSlotID = -1;
 
 		//snap
 		vector.x = iX * fTileSize + fBoardX * fTileSize;
@@ -258,7 +260,7 @@ public class Tile : MonoBehaviour {
 		BoardLogic bl = board.GetComponent<BoardLogic> ();
 		bl.SetSlot (iSlotID, iType, gameObject);
 
-		int iX = slotID / bl.GetBoardHight ();
+		int iX = slotID / bl.GetBoardWidth ();
 		int iY = slotID - iX * bl.GetBoardWidth ();
 		Vector3 vector = new Vector3 (0, 0, 0);
 		Vector3 boardVector = board.transform.localPosition;

@@ -14,6 +14,10 @@ public class BoardTests {
         Assert.Equal(new[] { "0 at (-2.4, -5.6)" }, player.Shown("Counter2"));
         player.Type("wait 31");
         Assert.Equal(new[] { "2 at (-2.4, -5.6)" }, player.Shown("Counter2"));
+        // A drop right of the board is off it, not on the next row's first cell.
+        player.Drag(-3, -5, 3, 0);
+        player.Type("wait 31");
+        Assert.Equal(new[] { "pipe2_c0 at (-1, 0)" }, player.Shown("Tile2(Clone)"));
         player.Drag(-1, 0, 0, 0);
         Assert.Equal(new[] { "pipe2 at (0, 0)" }, player.Shown("Tile2(Clone)"));
         player.Place(2, 1, 2);

@@ -54,7 +54,7 @@ public class StartTests {
     }
 
     [Fact]
-    public void BackKeyLeavesLevelMenuAndLevelAndQuitsFromMainMenu() {
+    public void BackKeyLeavesLevelMenuAndLevelAndQuitsFromMainMenuAndRatePrompt() {
         Player player = new Player();
         player.Start();
         player.Type("tap Play", "key escape");
@@ -68,5 +68,12 @@ public class StartTests {
         Assert.Empty(player.Shown("Valve(Clone)"));
         Assert.Contains("Quit", player.Type("key escape"));
         Assert.True(Application.quitRequested);
+        player.Start();
+        player.Type("tap Play");
+        SolveLevel0(player);
+        SolveLevel0(player);
+        SolveLevel0(player);
+        Assert.Single(player.Shown("Later"));
+        Assert.Contains("Quit", player.Type("key escape"));
     }
 }
