@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -28,8 +27,7 @@ public class MenuTests {
     [Fact]
     public void LevelMenuShowsSavedStarsPlaysALevelAndGoesBack() {
         Player player = new Player();
-        Directory.CreateDirectory(player.data);
-        File.WriteAllBytes(Path.Combine(player.data, "ldd.dat"), new byte[] { 0, 4, 255, 0, 0, 0, 0, 2, 0, 0, 5, 0, 0, 0, 0, 0, 0, 255, 0, 0, 0, 0 });
+        player.Save("ldd.dat", new byte[] { 0, 4, 255, 0, 0, 0, 0, 2, 0, 0, 5, 0, 0, 0, 0, 0, 0, 255, 0, 0, 0, 0 });
         player.Start();
         player.Type("tap Play");
         Assert.Equal(new[] { "stars_none at (-2.5, 4)" }, player.Shown("Level0"));
@@ -46,13 +44,12 @@ public class MenuTests {
     [Fact]
     public void ALevelFileOfMoreLevelsOrLeftEmptyIsLoadedAndRewritten() {
         Player player = new Player();
-        Directory.CreateDirectory(player.data);
-        File.WriteAllBytes(Path.Combine(player.data, "ldd.dat"), new byte[] { 0, 9, 3, 0, 5, 0, 0, 255, 0, 0, 0, 0, 255, 0, 0, 0, 0, 255, 0, 0, 0, 0 });
+        player.Save("ldd.dat", new byte[] { 0, 9, 3, 0, 5, 0, 0, 255, 0, 0, 0, 0, 255, 0, 0, 0, 0, 255, 0, 0, 0, 0 });
         player.Start();
         player.Type("tap Play");
         Assert.Equal(new[] { "stars_3 at (-2.5, 4)" }, player.Shown("Level0"));
         Assert.Equal(new byte[] { 0, 4, 3, 0, 5, 0, 0 }, player.Saved("ldd.dat").Take(7).ToArray());
-        File.WriteAllBytes(Path.Combine(player.data, "ldd.dat"), new byte[0]);
+        player.Save("ldd.dat", new byte[0]);
         player.Start();
         Assert.Equal(22, player.Saved("ldd.dat").Length);
     }

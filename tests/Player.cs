@@ -44,6 +44,11 @@ public class Player {
         return File.ReadAllBytes(Path.Combine(this.data, file));
     }
 
+    public void Save(string file, byte[] bytes) {
+        Directory.CreateDirectory(this.data);
+        File.WriteAllBytes(Path.Combine(this.data, file), bytes);
+    }
+
     private static string Capture(Action action) {
         TextWriter console = Console.Out;
         StringWriter output = new StringWriter();
