@@ -65,7 +65,7 @@ public class BoardLogic : MonoBehaviour {
             if (isValve) {
                 LogicItem valve = this.pItems[slot];
                 int opening = System.Array.IndexOf(valve.pDirect, true);
-                GameObject valveObject = (GameObject)Instantiate(this.pValvePrefab, this.GetCellPosition(slot), Quaternion.identity);
+                GameObject valveObject = Instantiate(this.pValvePrefab, this.GetCellPosition(slot), Quaternion.identity);
                 valveObject.transform.parent = this.pTiles.transform;
                 valveObject.GetComponent<SpriteRenderer>().sprite = this.pValveSprites[valve.iColor * 4 + opening];
             }

@@ -191,7 +191,7 @@ public class CMoreGames : MonoBehaviour {
 			int tColor = 0;
 			
 			for (int i = 0; i < pIcons.Length; i++) {
-				GameObject baner = Instantiate(pIconPrefab, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+				GameObject baner = Instantiate(pIconPrefab, new Vector3(0, 0, 0), Quaternion.identity);
 				pIconObject.Add(baner);
 				baner.transform.localPosition = pos;
 				baner.transform.parent = pItems.transform;

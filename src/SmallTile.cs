@@ -57,7 +57,7 @@ public class SmallTile : MonoBehaviour {
     /// </summary>
     public void SetLockedTile(int tileID) {
         Vector3 position = new Vector3(0, 0, 0);
-        GameObject tile = (GameObject)Instantiate(this.pTilePrefab, position, Quaternion.identity);
+        GameObject tile = Instantiate(this.pTilePrefab, position, Quaternion.identity);
         tile.transform.parent = pTiles.transform;
         tile.GetComponent<Tile>().SetLockedTile(tileID, this.cam, this.iType, this.gameObject);
         iCount--;
@@ -72,7 +72,7 @@ public class SmallTile : MonoBehaviour {
         // No tile is made when the count is 0. Sprite 0 means tiles are left and sprite 1 means
         // the tile is empty.
         if (iCount > 0) {
-            GameObject tile = (GameObject)Instantiate(this.pTilePrefab, pos, Quaternion.identity);
+            GameObject tile = Instantiate(this.pTilePrefab, pos, Quaternion.identity);
             tile.transform.parent = pTiles.transform;
             tile.GetComponent<Tile>().Init(this.cam, this.iType, this.gameObject);
             iCount--;
@@ -89,7 +89,7 @@ public class SmallTile : MonoBehaviour {
     /// </summary>
     public void AddExtraTiles(int count, Vector3 pos) {
         for (int i = 0; i < count; i++) {
-            var tile = (GameObject)Instantiate(this.pTilePrefab, this.gameObject.transform.localPosition, Quaternion.identity);
+            var tile = Instantiate(this.pTilePrefab, this.gameObject.transform.localPosition, Quaternion.identity);
             tile.transform.parent = pTiles.transform;
             tile.GetComponent<Tile>().Init(this.cam, this.iType, this.gameObject);
             tile.transform.localPosition = pos;

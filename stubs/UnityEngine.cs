@@ -27,6 +27,13 @@ namespace UnityEngine {
             return copy;
         }
 
+        /// <summary>
+        /// The same copy, typed as the original.
+        /// </summary>
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
+            return (T)Object.Instantiate((Object)original, position, rotation);
+        }
+
         private static void Remap(Object part, Dictionary<Object, Object> copies) {
             for (Type type = part.GetType(); type != typeof(Object); type = type.BaseType) {
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
