@@ -16,8 +16,8 @@ public class SmallTile : MonoBehaviour {
     /// </summary>
     private void SfxPlay() {
 
-        GameObject gameObject = GameObject.FindGameObjectWithTag("Game");
-        if (gameObject.GetComponent<Game>().GetSoundActive()) {
+        GameObject game = GameObject.FindGameObjectWithTag("Game");
+        if (game.GetComponent<Game>().GetSoundActive()) {
             if (!GetComponent<AudioSource>().isPlaying) {
                 GetComponent<AudioSource>().clip = this.click;
                 GetComponent<AudioSource>().Play();

@@ -260,16 +260,16 @@ public class Tile : MonoBehaviour {
 		BoardLogic bl = board.GetComponent<BoardLogic> ();
 		bl.SetSlot (iSlotID, iType, gameObject);
 
-		int iX = slotID / bl.GetBoardWidth ();
-		int iY = slotID - iX * bl.GetBoardWidth ();
+		int iY = slotID / bl.GetBoardWidth ();
+		int iX = slotID - iY * bl.GetBoardWidth ();
 		Vector3 vector = new Vector3 (0, 0, 0);
 		Vector3 boardVector = board.transform.localPosition;
 		float fBoardX = bl.GetBoardX ();
 		float fBoardY = bl.GetBoardY ();
 		float fTileSize = bl.GetTileSize ();
 
-		vector.x = iY * fTileSize + fBoardX * fTileSize;
-		vector.y = boardVector.y - iX * fTileSize - fBoardY * fTileSize;
+		vector.x = iX * fTileSize + fBoardX * fTileSize;
+		vector.y = boardVector.y - iY * fTileSize - fBoardY * fTileSize;
 
 		gameObject.GetComponent<SpriteRenderer>().sprite = pTileSprites[0];
 		gameObject.GetComponent<SpriteRenderer> ().sortingOrder = BASIC_ORDER;
