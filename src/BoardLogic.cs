@@ -43,10 +43,6 @@ public class BoardLogic : MonoBehaviour {
         return this.iSide;
     }
 
-    public int GetBoardHight() {
-        return this.iSide;
-    }
-
     /// <summary>
     /// Valves (gids 30 to 100) are placed and shown; every other cell starts free. Locked pipes
     /// are set afterwards through SetSlot.
