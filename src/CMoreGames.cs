@@ -79,29 +79,28 @@ public class CMoreGames : MonoBehaviour {
 					float tRatio = width/height;
 					
 					float tPos = 4.8f;
-					float tPosOffest = 0.0f;
+					float tPosOffset = 0.0f;
 					
 					if (tRatio < 0.58f){
 						tPos = 11.36f;
-						tPosOffest = 1.76f;
+						tPosOffset = 1.76f;
 					}else if (tRatio < 0.68f){
 						tPos = 9.6f;
-						tPosOffest = 0.0f;
+						tPosOffset = 0.0f;
 					}else {
 						tPos = 10.24f;
-						tPosOffest = 0.64f;
+						tPosOffset = 0.64f;
 					}
 					
-					// min equals max here, so the list is clamped to the range tPosOffest..max;
-					// for ratio 0.6, max = 41.4 - 19.2 + 0 = 22.2.
-					float max = 41.399998f - tPos * 2.0f + tPosOffest;
-					float min = max;
+					// The list is clamped to the range tPosOffset..max; for ratio 0.6, max =
+					// 41.4 - 19.2 + 0 = 22.2.
+					float max = 41.399998f - tPos * 2.0f + tPosOffset;
 					
-					if (pos.y < tPosOffest){
-						pos.y = tPosOffest;
+					if (pos.y < tPosOffset){
+						pos.y = tPosOffset;
 					}
-					if (pos.y > min){
-						pos.y = min;
+					if (pos.y > max){
+						pos.y = max;
 					}
 					
 					pItems.transform.localPosition = pos;
@@ -121,31 +120,30 @@ public class CMoreGames : MonoBehaviour {
 	}
 
 	void checkExit(Vector3 touchPosition){
-		Vector3 localChord = cam.ScreenToWorldPoint(touchPosition);
-		Vector2 point2d = new Vector2(localChord.x, localChord.y);
+		Vector3 worldPoint = cam.ScreenToWorldPoint(touchPosition);
 		
 		// Back button is a 5 by 2 world-unit box centred at (3.9, -8.7), so x spans 1.4..6.4 and y
 		// spans -9.7..-7.7.
-		float touch_x = 3.9f;
-		float touch_y = -8.7f;
+		float button_x = 3.9f;
+		float button_y = -8.7f;
 		
 		float button_width = 5.0f;
 		float button_height = 2.0f;
-		float min_x = touch_x - button_width * 0.5f;
-		float max_x = touch_x + button_width * 0.5f;
+		float min_x = button_x - button_width * 0.5f;
+		float max_x = button_x + button_width * 0.5f;
 		
-		float min_y = touch_y - button_height * 0.5f;
-		float max_y = touch_y + button_height * 0.5f;
+		float min_y = button_y - button_height * 0.5f;
+		float max_y = button_y + button_height * 0.5f;
 		
-		if ((localChord.x >= min_x) && (localChord.x <= max_x) && (localChord.y >= min_y) && (localChord.y <= max_y)){
+		if ((worldPoint.x >= min_x) && (worldPoint.x <= max_x) && (worldPoint.y >= min_y) && (worldPoint.y <= max_y)){
 			pMainMenu.SetActive(true);
 			gameObject.SetActive(false);
 		}
 	}
 
 	void checkItems(Vector3 touchPosition){
-		Vector3 WorldChord = Camera.main.ScreenToWorldPoint(touchPosition);
-		Vector2 touchPos = new Vector2(WorldChord.x, WorldChord.y);
+		Vector3 worldPoint = Camera.main.ScreenToWorldPoint(touchPosition);
+		Vector2 touchPos = new Vector2(worldPoint.x, worldPoint.y);
 		
 		if (pBanerCollider == Physics2D.OverlapPoint(touchPos)){
 			Application.OpenURL(pBanerURL);
@@ -169,24 +167,24 @@ public class CMoreGames : MonoBehaviour {
 			float width = Screen.width;
 			float tRatio = width/height;
 			
-			float tPosOffest = 0.0f;
+			float tPosOffset = 0.0f;
 			
 			if (tRatio < 0.58f){
-				tPosOffest = 1.76f;
+				tPosOffset = 1.76f;
 			}else if (tRatio < 0.68f){
-				tPosOffest = 0.0f;
+				tPosOffset = 0.0f;
 			}else {
-				tPosOffest = 0.64f;
+				tPosOffset = 0.64f;
 			}
 			
 			Vector3 pos = pItems.transform.localPosition;
-			pos.y += tPosOffest;
+			pos.y += tPosOffset;
 			pItems.transform.localPosition = pos;
 			
 			isInit = true;
 			// Each banner sits 4.35 units below the previous one, starting 0.8 above the aspect
 			// offset.
-			pos = new Vector3(0, 0.8f + tPosOffest, 0);
+			pos = new Vector3(0, 0.8f + tPosOffset, 0);
 			float step = 4.35f;
 			int tColor = 0;
 			

@@ -31,8 +31,8 @@ public class CRate : MonoBehaviour {
 		// The scene needs an object tagged "Game" carrying a Game component.
 		GameObject tGameObject = GameObject.FindGameObjectWithTag("Game");
 		
-		Vector3 localChord = cam.ScreenToWorldPoint(touchPosition);
-		Vector2 point2d = new Vector2(localChord.x, localChord.y);
+		Vector3 worldPoint = cam.ScreenToWorldPoint(touchPosition);
+		Vector2 point2d = new Vector2(worldPoint.x, worldPoint.y);
 		
 		for (int i = 0; i < pButtonsCollider.Length; i++){
 			// Only the first two colliders are ever tested, whatever the array length, so it must
