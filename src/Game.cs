@@ -5,9 +5,9 @@ using System.IO;
 
 
 public class Game : MonoBehaviour {
-  private static int  STATE_MAIN_MENU = 0;
-  private static int  STATE_MENU_LEVEL = 1;
-  private static int  STATE_IN_GAME = 2;
+  private const int  STATE_MAIN_MENU = 0;
+  private const int  STATE_MENU_LEVEL = 1;
+  private const int  STATE_IN_GAME = 2;
   private int iState = 0;
 
   public static Game Instance { get; set; }
@@ -149,19 +149,19 @@ public class Game : MonoBehaviour {
    float sizeRatio = 4.8f;
    float height = Screen.height;
    float width = Screen.width;
-   float acpect = width/height;
+   float aspect = width/height;
 
-   Debug.Log("acpect = " + acpect + " w "+width +" h "+ height);
+   Debug.Log("aspect = " + aspect + " w "+width +" h "+ height);
    // The aspect ratio is width divided by height. Narrower screens get a larger orthographic size,
    // which is half the visible height, so the board width still fits. For example, 1080x2400 gives
    // 0.45 and a size of 14.1.
-   if( acpect < 0.470f ) {
+   if( aspect < 0.470f ) {
      sizeRatio = 14.1f;
-  }else if( acpect < 0.510f ) {
+  }else if( aspect < 0.510f ) {
      sizeRatio = 13.36f;
-  }else if( acpect < 0.580f ) {
+  }else if( aspect < 0.580f ) {
      sizeRatio = 11.36f;
-  }else if( acpect < 0.680f ) {
+  }else if( aspect < 0.680f ) {
      sizeRatio = 10.6f;
   }else{
     sizeRatio = 10.24f;
@@ -256,19 +256,17 @@ public class Game : MonoBehaviour {
       if( Input.GetKey( KeyCode.Escape ) ){
         if( !this.isKey ){
           this.isKey = true;
-          // Cases 0, 1 and 2 match STATE_MAIN_MENU, STATE_MENU_LEVEL and STATE_IN_GAME.
           switch( this.iState ){
-            case 0: // main menu
+            case STATE_MAIN_MENU:
               Debug.Log( "quit" );
               Application.Quit();
               break;
-            case 1: // level menu
+            case STATE_MENU_LEVEL:
               GameObject levelMenu = GameObject.FindGameObjectWithTag("LevelMenu");
               levelMenu.GetComponent<CLevelMenu>().BackToMain();
               this.SetState( Game.STATE_MAIN_MENU);
               break;
-            case 2: // ingame
-              GameObject mainMenuObject = GameObject.FindGameObjectWithTag("MainMenu");
+            case STATE_IN_GAME:
               GameObject boardObject = GameObject.FindGameObjectWithTag("Board");
               boardObject.GetComponent<BoardLogic>().BackToMainMenu();
               this.SetState( Game.STATE_MAIN_MENU );
